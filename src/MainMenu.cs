@@ -162,7 +162,7 @@ public class MainMenu : MonoBehaviour {
 
     public void saveSettings()
     {
-       
+        PlayerPrefs.Save();
     }
     public void setMusicVolume()
     {
