@@ -79,8 +79,8 @@ public class LevelManager : MonoBehaviour {
         }
 
         // After failure, time slows by 0.01 per frame and stops near 0.01, about 99 frames from
-        // normal speed.
-        if (aCheck && Time.timeScale > .01f)
+        // normal speed. The guard sits half a step above 0.01, since the float steps drift past it.
+        if (aCheck && Time.timeScale > .015f)
         {
             Time.timeScale -= .01f;
         }
