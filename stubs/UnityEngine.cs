@@ -84,8 +84,13 @@ namespace UnityEngine {
             return components.OfType<T>().FirstOrDefault();
         }
 
+        /// <summary>For the host: every component of a type, in the order they were added.</summary>
+        public T[] GetComponents<T>() where T : Component {
+            return components.OfType<T>().ToArray();
+        }
+
         public void SendMessage(string method, object value = null) {
-            foreach (var b in components.OfType<MonoBehaviour>().ToList()) Engine.Call(b, method, value);
+            foreach (var b in GetComponents<MonoBehaviour>()) Engine.Call(b, method, value);
         }
     }
 
