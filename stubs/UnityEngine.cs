@@ -2,7 +2,6 @@
 // loads scenes and runs frames. No picture, sound or physics: objects keep their state.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,9 +12,7 @@ namespace UnityEngine {
         internal bool destroyed;
         public virtual string name { get; set; }
 
-        public static implicit operator bool(Object o) {
-            return o != null && !o.destroyed;
-        }
+        public static implicit operator bool(Object o) => o != null && !o.destroyed;
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
             var from = (GameObject)original;
@@ -44,7 +41,6 @@ namespace UnityEngine {
 
     public class GameObject : Object {
         internal readonly List<Component> components = new List<Component>();
-        bool active = true;
         public string tag = "Untagged";
 
         public GameObject(string name) {
@@ -53,21 +49,19 @@ namespace UnityEngine {
             Engine.Objects.Add(this);
         }
 
-        public bool activeSelf { get { return active; } }
-        public GameObject gameObject { get { return this; } }
-        public Transform transform { get { return (Transform)components[0]; } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
+        public bool activeSelf { get; private set; } = true;
+        public GameObject gameObject => this;
+        public Transform transform => (Transform)components[0];
+        public AudioSource audio => GetComponent<AudioSource>();
+        public Animation animation => GetComponent<Animation>();
 
         public void SetActive(bool value) {
-            bool enabling = value && !active;
-            active = value;
+            bool enabling = value && !activeSelf;
+            activeSelf = value;
             if (enabling) SendMessage("OnEnable");
         }
 
-        public static GameObject Find(string name) {
-            return Engine.Objects.FirstOrDefault(o => o.active && o.name == name);
-        }
+        public static GameObject Find(string name) => Engine.Objects.FirstOrDefault(o => o.activeSelf && o.name == name);
 
         public T AddComponent<T>() where T : Component, new() {
             var c = new T { gameObject = this };
@@ -77,17 +71,13 @@ namespace UnityEngine {
 
         internal void Attach(Component c) {
             components.Add(c);
-            if (active && c is MonoBehaviour b) Engine.Call(b, "OnEnable");
+            if (activeSelf && c is MonoBehaviour b) Engine.Call(b, "OnEnable");
         }
 
-        public T GetComponent<T>() where T : Component {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() where T : Component => GetComponents<T>().FirstOrDefault();
 
         /// <summary>For the host: every component of a type, in the order they were added.</summary>
-        public T[] GetComponents<T>() where T : Component {
-            return components.OfType<T>().ToArray();
-        }
+        public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
 
         public void SendMessage(string method, object value = null) {
             foreach (var b in GetComponents<MonoBehaviour>()) Engine.Call(b, method, value);
@@ -97,30 +87,22 @@ namespace UnityEngine {
     public class Component : Object {
         internal bool started;
         public GameObject gameObject { get; internal set; }
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public Transform transform { get { return gameObject.transform; } }
-        public string tag { get { return gameObject.tag; } }
-        public AudioSource audio { get { return gameObject.audio; } }
-        public Animation animation { get { return gameObject.animation; } }
-
-        public T GetComponent<T>() where T : Component {
-            return gameObject.GetComponent<T>();
-        }
+        public override string name { get => gameObject.name; set => gameObject.name = value; }
+        public Transform transform => gameObject.transform;
+        public string tag => gameObject.tag;
+        public AudioSource audio => gameObject.audio;
+        public Animation animation => gameObject.animation;
+        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
 
     public class MonoBehaviour : Component {
-        public static void print(object message) {
-            Console.WriteLine(message);
-        }
+        public static void print(object message) => Console.WriteLine(message);
     }
 
     public class Transform : Component {
         public Vector3 position;
         public Quaternion rotation;
-
-        public void Rotate(Vector3 eulers) {
-            rotation.eulerAngles = rotation.eulerAngles + eulers;
-        }
+        public void Rotate(Vector3 eulers) => rotation.eulerAngles = rotation.eulerAngles + eulers;
     }
 
     public struct Vector3 {
@@ -130,19 +112,16 @@ namespace UnityEngine {
             this.x = x; this.y = y; this.z = z;
         }
 
-        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
-        public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-        public static Vector3 operator -(Vector3 a, Vector3 b) { return a + b * -1; }
-
-        public override string ToString() {
-            return string.Format(CultureInfo.InvariantCulture, "({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);
-        }
+        public static Vector3 left => new Vector3(-1, 0, 0);
+        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => a + b * -1;
+        public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
     public struct Quaternion {
         public Vector3 eulerAngles;
-        public static Quaternion identity { get { return new Quaternion(); } }
+        public static Quaternion identity => new Quaternion();
     }
 
     public struct Rect {
@@ -150,8 +129,8 @@ namespace UnityEngine {
     }
 
     public static class Screen {
-        public static int width { get { return 800; } }
-        public static int height { get { return 480; } }
+        public static int width => 800;
+        public static int height => 480;
     }
 
     public static class Time {
@@ -163,8 +142,8 @@ namespace UnityEngine {
 
     public static class Input {
         internal static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
-        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static void Press(KeyCode key) { down.Add(key); }
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static void Press(KeyCode key) => down.Add(key);
     }
 
     public static class PlayerPrefs {
@@ -174,78 +153,59 @@ namespace UnityEngine {
         static Dictionary<string, string> Prefs {
             get {
                 if (prefs == null) {
-                    prefs = new Dictionary<string, string>();
-                    if (File.Exists(FileName)) {
-                        foreach (var line in File.ReadAllLines(FileName)) {
-                            int eq = line.IndexOf('=');
-                            if (eq > 0) prefs[line.Substring(0, eq)] = line.Substring(eq + 1);
-                        }
-                    }
+                    var lines = File.Exists(FileName) ? File.ReadAllLines(FileName) : new string[0];
+                    prefs = lines.Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
                 }
                 return prefs;
             }
         }
 
-        public static int GetInt(string key, int defaultValue = 0) {
-            int v;
-            return Prefs.ContainsKey(key) && int.TryParse(Prefs[key], NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0) {
-            float v;
-            return Prefs.ContainsKey(key) && float.TryParse(Prefs[key], NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "") {
-            return Prefs.ContainsKey(key) ? Prefs[key] : defaultValue;
-        }
-
-        public static void SetInt(string key, int value) { Prefs[key] = value.ToString(CultureInfo.InvariantCulture); }
-        public static void SetFloat(string key, float value) { Prefs[key] = value.ToString(CultureInfo.InvariantCulture); }
-        public static void SetString(string key, string value) { Prefs[key] = value; }
-        public static void DeleteAll() { prefs = new Dictionary<string, string>(); }
-
-        public static void Save() {
-            File.WriteAllLines(FileName, Prefs.Select(p => p.Key + "=" + p.Value));
-        }
+        public static int GetInt(string key, int defaultValue = 0) => int.TryParse(GetString(key), out int v) ? v : defaultValue;
+        public static float GetFloat(string key, float defaultValue = 0) => float.TryParse(GetString(key), out float v) ? v : defaultValue;
+        public static string GetString(string key, string defaultValue = "") => Prefs.TryGetValue(key, out string v) ? v : defaultValue;
+        public static void SetInt(string key, int value) => Prefs[key] = value.ToString();
+        public static void SetFloat(string key, float value) => Prefs[key] = value.ToString();
+        public static void SetString(string key, string value) => Prefs[key] = value;
+        public static void DeleteAll() => prefs = new Dictionary<string, string>();
+        public static void Save() => File.WriteAllLines(FileName, Prefs.Select(p => p.Key + "=" + p.Value));
     }
 
     public static class Application {
         public static string loadedLevelName { get; internal set; }
-        public static void LoadLevel(string name) { Engine.pending = name; }
-        public static void LoadLevel(int index) { Engine.pending = Engine.Levels[index]; }
+        public static void LoadLevel(string name) => Engine.pending = name;
+        public static void LoadLevel(int index) => Engine.pending = Engine.Levels[index];
     }
 
     public class AudioClip : Object {
     }
 
-    public class AudioSource : Component {
-        public AudioClip clip;
-        public float volume = 1;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+    /// <summary>Not a Unity name: what AudioSource and Animation share; nothing sounds or moves.</summary>
+    public class Playable : Component {
+        public bool isPlaying;
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
     }
 
-    public class Animation : Component {
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+    public class AudioSource : Playable {
+        public AudioClip clip;
+        public float volume = 1;
+    }
+
+    public class Animation : Playable {
     }
 
     public class Collision {
-        public Transform transform { get; private set; }
-        public Collision(Transform other) { transform = other; }
+        public Transform transform { get; }
+        public Collision(Transform other) => transform = other;
     }
 
-    [AttributeUsage(AttributeTargets.Class)]
     public class RequireComponentAttribute : Attribute {
         public RequireComponentAttribute(Type type) { }
     }
 
     /// <summary>The engine's own part, not a Unity name: the scene, its loading and its frames.</summary>
     public static class Engine {
-        public static string[] Levels = new string[0];
+        public static string[] Levels;
         public static Action<string> Build;
         public static readonly List<GameObject> Objects = new List<GameObject>();
         internal static string pending;
@@ -257,7 +217,7 @@ namespace UnityEngine {
             Console.WriteLine("Scene: " + name);
         }
 
-        /// <summary>Runs one frame; true when it loaded another scene.</summary>
+        /// <summary>Runs one frame; true when it loaded a scene.</summary>
         public static bool Frame() {
             Time.time += Time.timeScale / 60f;
             Run("Update");
@@ -270,8 +230,7 @@ namespace UnityEngine {
         }
 
         static void Run(string method) {
-            var live = Objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (var b in live) {
+            foreach (var b in Objects.Where(o => o.activeSelf).SelectMany(o => o.GetComponents<MonoBehaviour>()).ToList()) {
                 if (!b || !b.gameObject.activeSelf) continue;
                 if (!b.started) {
                     b.started = true;
@@ -283,9 +242,8 @@ namespace UnityEngine {
 
         internal static void Call(MonoBehaviour b, string method, object value = null) {
             var m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (m == null) return;
             try {
-                m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
+                m?.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { value });
             } catch (TargetInvocationException e) {
                 Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
