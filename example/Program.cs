@@ -33,6 +33,7 @@ public static class Program {
     }
 
     static void Run(string[] words) {
+        if (words.Length == 0) return;
         string verb = words.Length > 1 ? words[0] : "";
         if (verb == "frames") {
             for (int i = int.Parse(words[1]); i > 0; i--) Engine.Frame();
@@ -55,10 +56,10 @@ public static class Program {
             Show();
             return;
         } else {
-            var click = Engine.Objects.FirstOrDefault(o => o.activeSelf && words.Length == 1
+            var click = words.Length != 1 ? null : Engine.Objects.FirstOrDefault(o => o.activeSelf
                 && o.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly) != null));
             if (click == null) {
-                if (words.Length > 0) Console.WriteLine("unknown: " + string.Join(" ", words));
+                Console.WriteLine("unknown: " + string.Join(" ", words));
                 return;
             }
             click.SendMessage(words[0]);

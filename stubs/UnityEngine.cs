@@ -154,7 +154,7 @@ namespace UnityEngine {
             get {
                 if (prefs == null) {
                     var lines = File.Exists(FileName) ? File.ReadAllLines(FileName) : new string[0];
-                    prefs = lines.Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')), l => l.Substring(l.IndexOf('=') + 1));
+                    prefs = lines.Select(l => l.Split('=', 2)).Where(p => p.Length == 2).ToDictionary(p => p[0], p => p[1]);
                 }
                 return prefs;
             }
