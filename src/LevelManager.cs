@@ -96,7 +96,7 @@ public class LevelManager : MonoBehaviour {
     {
         // The meter shows HP as a fraction of the HP read at spawn. For example, 30 of 120 gives
         // 0.25.
-        powerMeter.value = (float)playerDM.HP / (float)playerMaxHealth;
+        powerMeter.value = (float)playerDM.HP / playerMaxHealth;
     }
 
     void getSettings()
@@ -196,7 +196,7 @@ public class LevelManager : MonoBehaviour {
 
         // Scene names are built as "Mission N" from PlayerMission. LoadLevel completes at end of
         // frame, so the timeScale set below still applies.
-        Application.LoadLevel("Mission " + PlayerPrefs.GetInt("PlayerMission",1).ToString());
+        Application.LoadLevel("Mission " + PlayerPrefs.GetInt("PlayerMission",1));
 
         Time.timeScale = 1;
 
@@ -210,7 +210,7 @@ public class LevelManager : MonoBehaviour {
     public void continueGame()
     {
         
-        Application.LoadLevel("Mission " + PlayerPrefs.GetInt("PlayerMission",1).ToString());
+        Application.LoadLevel("Mission " + PlayerPrefs.GetInt("PlayerMission",1));
         audio.Stop();
     }
 

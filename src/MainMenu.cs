@@ -74,7 +74,7 @@ public class MainMenu : MonoBehaviour {
     {
         title.SetActive(false);
         animatedPlane.animation.Stop();
-        mainScreen.gameObject.SetActive(false);
+        mainScreen.SetActive(false);
         playScreen.gameObject.SetActive(true);
         // The swipe camera replaces the main camera while the plane picker is open.
         swipeCam.SetActive(true);
@@ -88,7 +88,7 @@ public class MainMenu : MonoBehaviour {
     {
         title.SetActive(true);
         animatedPlane.animation.Play();
-        mainScreen.gameObject.SetActive(true);
+        mainScreen.SetActive(true);
         playScreen.gameObject.SetActive(false);
         swipeCam.SetActive(false);
         mainCam.SetActive(true);
@@ -110,7 +110,7 @@ public class MainMenu : MonoBehaviour {
     public void moreButton()
     {
         title.SetActive(false);
-        mainScreen.gameObject.SetActive(false);
+        mainScreen.SetActive(false);
         moreScreen.gameObject.SetActive(true);
         credits.SetActive(true);
     }
@@ -118,7 +118,7 @@ public class MainMenu : MonoBehaviour {
     public void backButtonMore()
     {
         title.SetActive(true);
-        mainScreen.gameObject.SetActive(true);
+        mainScreen.SetActive(true);
         moreScreen.gameObject.SetActive(false);
         credits.SetActive(false);
         helpScreen.SetActive(false);
@@ -129,7 +129,7 @@ public class MainMenu : MonoBehaviour {
         optionsLowerStrip.SetActive(false);
         optionsScreen.gameObject.SetActive(false);
         title.SetActive(true);
-        mainScreen.gameObject.SetActive(true);
+        mainScreen.SetActive(true);
     }
 
 
@@ -138,7 +138,7 @@ public class MainMenu : MonoBehaviour {
         optionsLowerStrip.SetActive(true);
         optionsScreen.gameObject.SetActive(true);
         title.SetActive(false);
-        mainScreen.gameObject.SetActive(false);
+        mainScreen.SetActive(false);
 
     }
 
