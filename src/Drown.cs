@@ -4,7 +4,7 @@ public class Drown : MonoBehaviour {
 
     public GameObject[] guns;
     bool check;
-    float t;
+    float destroyTime;
 
 	// Use this for initialization
 	void Start () {
@@ -14,7 +14,7 @@ public class Drown : MonoBehaviour {
     void OnEnable()
     {
         // Sinking lasts 15 seconds from each enable, then the object destroys itself.
-        t = Time.time +15;
+        destroyTime = Time.time +15;
         check = true;
     }
 
@@ -34,7 +34,7 @@ public class Drown : MonoBehaviour {
 
         }
 
-        if (t<Time.time)
+        if (destroyTime<Time.time)
         {
             Destroy(gameObject);
         }

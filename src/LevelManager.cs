@@ -38,12 +38,12 @@ public class LevelManager : MonoBehaviour {
     DamageManager playerDM;
     int playerMaxHealth;
 
-    bool aCheck;
+    bool failed;
 
 	AdMobPlugin admob;
 
-    float t;
-    bool check;
+    float bannerTime;
+    bool bannerShown;
 
     // Use this for initialization
     void Start() {
@@ -65,8 +65,8 @@ public class LevelManager : MonoBehaviour {
 		admob.CreateBanner(AD_UNIT_ID, AdMobPlugin.AdSize.SMART_BANNER, false, INTERSTITIAL_ID, false);
 		admob.RequestAd();
 
-        // The banner is shown once, one second after Start, guarded by check in Update.
-        t = Time.time + 1;
+        // The banner is shown once, one second after Start, guarded by bannerShown in Update.
+        bannerTime = Time.time + 1;
     }
 
     // Update is called once per frame
@@ -80,15 +80,15 @@ public class LevelManager : MonoBehaviour {
 
         // After failure, time slows by 0.01 per frame and stops near 0.01, about 99 frames from
         // normal speed. The guard sits half a step above 0.01, since the float steps drift past it.
-        if (aCheck && Time.timeScale > .015f)
+        if (failed && Time.timeScale > .015f)
         {
             Time.timeScale -= .01f;
         }
 
-        if (!check && t < Time.time)
+        if (!bannerShown && bannerTime < Time.time)
         {
 			admob.ShowBanner();
-            check = true;
+            bannerShown = true;
         }
     }
 
@@ -218,7 +218,7 @@ public class LevelManager : MonoBehaviour {
     {
         failureScreen.SetActive(true);
         
-        aCheck = true;
+        failed = true;
 
     }
 }

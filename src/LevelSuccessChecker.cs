@@ -11,13 +11,13 @@ public class LevelSuccessChecker : MonoBehaviour {
     public GameObject successScreen;
     public GameObject[] levelCheckList;
 
-    bool randomCheck;
+    bool targetsLeft;
 
     public LevelManager LSCObj;
 
 	// Use this for initialization
 	void Start () {
-        randomCheck = true;
+        targetsLeft = true;
 	}
 
     void OnEnable()
@@ -51,23 +51,23 @@ public class LevelSuccessChecker : MonoBehaviour {
     void LateUpdate()
     {
 
-        // Once success fires, randomCheck stays false, so the success screen and saving run only
+        // Once success fires, targetsLeft stays false, so the success screen and saving run only
         // once.
-        if (randomCheck)
+        if (targetsLeft)
         {
-            randomCheck = false;
+            targetsLeft = false;
             for (int a = 0; a < levelCheckList.Length; a++)
             {
                 // Destroyed objects test false, so any surviving target keeps the check running.
                 if (levelCheckList[a])
                 {
-                    randomCheck = true;
+                    targetsLeft = true;
                 }
 
             }
 
 
-            if (!randomCheck)
+            if (!targetsLeft)
             {
                 // mission successful
                 successScreen.SetActive(true);

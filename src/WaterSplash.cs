@@ -4,10 +4,10 @@ public class WaterSplash : MonoBehaviour {
 
     public GameObject splashPrefab;
 
-    bool check;
+    bool canSplash;
 	// Use this for initialization
 	void Start () {
-        check = true;
+        canSplash = true;
 	}
 	
 	// Update is called once per frame
@@ -21,11 +21,11 @@ public class WaterSplash : MonoBehaviour {
     /// </summary>
     void OnCollisionEnter(Collision hit)
     {
-        if (check && hit.transform.tag == "Player")
+        if (canSplash && hit.transform.tag == "Player")
         {
             Instantiate(splashPrefab, hit.transform.position, splashPrefab.transform.rotation);
            
-            check = false;
+            canSplash = false;
         }
     }
 }
