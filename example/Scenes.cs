@@ -58,7 +58,7 @@ public static class Scenes {
         manager.successMusic = new AudioClip { name = "SuccessMusic" };
         manager.failureMusic = new AudioClip { name = "FailureMusic" };
         manager.levelPos = Enumerable.Range(0, 3).Select(i => Make("LevelPos" + i).transform).ToArray();
-        for (int i = 0; i < 3; i++) manager.levelPos[i].position = new Vector3(i * 500, 100, 0);
+        for (int i = 0; i < manager.levelPos.Length; i++) manager.levelPos[i].position = new Vector3(i * 500, 100, 0);
         manager.planes = Enumerable.Range(0, 4).Select(i => Plane(i, 100 + i * 20)).ToArray();
         var successScreen = Make("SuccessScreen", false);
         manager.levelObjects = new[] {
