@@ -6,8 +6,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One test a job, through the example's scenes and the engine, driven as a player would.</summary>
-public class JobTests {
+/// <summary>One test for each thing the game does, through the example's scenes and the engine, driven as a player would.</summary>
+public class GameTests {
 
     static void Load(string scene, params string[] prefs) {
         Engine.Levels = Scenes.Levels;
